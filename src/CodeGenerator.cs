@@ -60,4 +60,46 @@ namespace Ixronex.ColorHelper {
             return sb.ToString();
         }
     }
+
+    internal class VisualBasicCodeGenerator : CodeGenerator {
+        public override string GenerateColorCode(Color color) {
+            // Color.FromArgb reads the same in Visual Basic.
+            return _cSharpCodeGenerator.GenerateColorCode(color);
+        }
+
+        public override string GeneratePenCode(Pen pen) {
+            StringBuilder sb = new StringBuilder();
+
+            sb.Append("Dim penColor As Color = ");
+            sb.Append(GenerateColorCode(pen.Color));
+            sb.Append("\r\n");
+
+            sb.Append("Dim pen As New Pen(penColor)\r\n");
+
+            if (pen.DashStyle != System.Drawing.Drawing2D.DashStyle.Solid) {
+                sb.Append(string.Format("pen.DashStyle = DashStyle.{0}\r\n", pen.DashStyle.ToString()));
+            }
+
+            return sb.ToString();
+        }
+
+        public override string GenerateBrushCode(Brush brush) {
+            if (brush is SolidBrush) {
+                return string.Format("Dim brush As Brush = New SolidBrush({0})\r\n", GenerateColorCode(((SolidBrush) brush).Color));
+            }
+            else {
+                System.Drawing.Drawing2D.HatchBrush hatchBrush = (System.Drawing.Drawing2D.HatchBrush) brush;
+                return string.Format("Dim brush As Brush = New HatchBrush(HatchStyle.{0}, {1})\r\n", hatchBrush.HatchStyle.ToString(), GenerateColorCode(hatchBrush.ForegroundColor));
+            }
+        }
+
+        public override string GenerateUsingCode() {
+            StringBuilder sb = new StringBuilder();
+            sb.Append("Imports System.Drawing\r\n");
+            sb.Append("Imports System.Drawing.Drawing2D");
+            return sb.ToString();
+        }
+
+        private static CSharpCodeGenerator _cSharpCodeGenerator = new CSharpCodeGenerator();
+    }
 }

@@ -43,9 +43,7 @@ namespace Ixronex.ColorHelper {
             Font nameTitleFont = new Font("Arial Rounded MT Bold", 13.0f);
             _textBox.InsertText(nameTitle, nameTitleFont, _color);
 
-            // Green has no tab after its label, so its value follows directly, while Red and Blue
-            // are tab-aligned.
-            string colorInfo = string.Format("Red:\t{0}\nGreen:{1}\nBlue:\t{2}\n", _color.R, _color.G, _color.B);
+            string colorInfo = string.Format("Red:\t{0}\nGreen:\t{1}\nBlue:\t{2}\n", _color.R, _color.G, _color.B);
             Font colorFont = new Font("Verdana", 9.0f);
             _textBox.InsertText(colorInfo, colorFont, SystemColors.WindowText);
         }

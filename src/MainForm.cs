@@ -132,6 +132,7 @@ namespace Ixronex.ColorHelper {
             PopulateColors();
 
             _colorInfo = new ColorInfo();
+            layer2Right.Controls.Add(_colorInfo);
 
             GroupBoxControlLayerOuter layer2RightInitializer = new GroupBoxControlLayerOuter(layer2Right, "Colors By Name");
 
@@ -190,7 +191,7 @@ namespace Ixronex.ColorHelper {
             if (!LicenseSettings.IsLicenseValid && !LicenseSettings.IsTrialValid) {
                 DialogResult result = DialogHelper.ShowActivationForm();
                 if (result != DialogResult.OK) {
-                    Close();
+                    BeginInvoke(new MethodInvoker(Close));
                 }
             }
 
@@ -300,6 +301,7 @@ namespace Ixronex.ColorHelper {
         /// applies to pens, and the hatch panel only to brush and background.
         /// </summary>
         private void SelectPanel_Changed(Object sender, System.EventArgs e) {
+            _colorPickerPanel.ColorKind = _selectPanel.ColorKind;
             switch (_selectPanel.ColorKind) {
                 case ColorKind.Pen:
                     _argbPanel.Color = _penColor;
