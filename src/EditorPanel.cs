@@ -23,18 +23,19 @@ namespace Ixronex.ColorHelper {
         /// Adds a field, after its label when there is one; the two wrap together.
         /// </summary>
         protected T AddField<T>(string label, T control) where T : Control {
-            FlowLayoutPanel field = new FlowLayoutPanel();
-            field.AutoSize = true;
-            field.WrapContents = false;
-            field.Margin = Padding.Empty;
+            Control field = control;
             if (label != null) {
                 Label fieldLabel = new Label();
                 fieldLabel.Text = label;
                 fieldLabel.AutoSize = true;
                 fieldLabel.Margin = new Padding(3, 6, 0, 0);
+
+                field = new FlowLayoutPanel();
+                field.AutoSize = true;
+                field.Margin = Padding.Empty;
                 field.Controls.Add(fieldLabel);
+                field.Controls.Add(control);
             }
-            field.Controls.Add(control);
             _fields.Controls.Add(field);
             return control;
         }

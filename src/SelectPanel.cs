@@ -15,7 +15,7 @@ namespace Ixronex.ColorHelper {
                 _kinds[(int)value].Checked = true;
             }
             get {
-                return (ColorKind)System.Array.FindIndex(_kinds, delegate(RadioButton kind) { return kind.Checked; });
+                return _colorKind;
             }
         }
 
@@ -30,10 +30,12 @@ namespace Ixronex.ColorHelper {
         private void Kind_CheckedChanged(object sender, System.EventArgs e) {
             // The kind that is left raises no second Changed.
             if (((RadioButton)sender).Checked) {
+                _colorKind = (ColorKind)System.Array.IndexOf(_kinds, sender);
                 Field_Changed(sender, e);
             }
         }
 
         private RadioButton[] _kinds;
+        private ColorKind _colorKind;
     }
 }

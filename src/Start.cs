@@ -29,6 +29,8 @@ namespace Ixronex.ColorHelper {
 
                 MainForm mainForm = new MainForm();
                 Application.Run(mainForm);
+                // Set to 1 by Application_ThreadException.
+                returnValue = System.Environment.ExitCode;
             }
             catch (System.Exception exception) {
                 CrashReportForm.Show(exception);
@@ -40,6 +42,7 @@ namespace Ixronex.ColorHelper {
 
         static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e) {
             CrashReportForm.Show(e.Exception);
+            System.Environment.ExitCode = 1;
             Application.Exit();
         }
     }
