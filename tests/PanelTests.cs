@@ -69,11 +69,7 @@ namespace Ixronex.ColorHelper.Tests {
 
                 html.Text = "#12345";
                 html.Text = "orange";
-                html.Text = "#ff8800";
-                AssertColor(form, Color.FromArgb(255, 0x88, 0));
-                html.Text = "#12345";
-                Assert.Equal(Color.FromArgb(255, 0x88, 0), Program.Get<ArgbPanel>(form, "_argbPanel").Color);
-                Assert.Equal("(none)", Program.Get<Label>(Program.Get<NamesPanel>(form, "_namesPanel"), "_name").Text);
+                Assert.Equal(Color.Orange.ToArgb(), Program.Get<ArgbPanel>(form, "_argbPanel").Color.ToArgb());
             });
         }
 

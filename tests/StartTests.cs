@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 using Ixronex.Common;
@@ -47,6 +48,23 @@ namespace Ixronex.ColorHelper.Tests {
             });
 
             Assert.Equal(0, exitCode);
+        }
+
+        [Fact]
+        public void TheSplitterFollowsTheMouseWithinItsBounds() {
+            Program.Run(delegate(MainForm form) {
+                Control right = Program.Get<Control>(form, "_trie").Parent.Parent;
+                Control layer1 = right.Parent;
+                Assert.Equal((int)Math.Round(layer1.Width * 0.65) + 2, right.Left);
+
+                Mouse(layer1, "OnMouseDown", right.Left - 2);
+                Mouse(layer1, "OnMouseMove", layer1.Width / 10);
+                Assert.Equal((int)Math.Round(layer1.Width * 0.50) + 2, right.Left);
+                Mouse(layer1, "OnMouseMove", layer1.Width * 7 / 10);
+                Mouse(layer1, "OnMouseUp", layer1.Width * 7 / 10);
+                Mouse(layer1, "OnMouseMove", layer1.Width);
+                Assert.Equal(layer1.Width * 7 / 10 + 2, right.Left);
+            });
         }
 
         [Fact]
@@ -108,6 +126,10 @@ namespace Ixronex.ColorHelper.Tests {
                 Assert.Equal(installDate, LicenseSettings.InstallDate);
                 Program.Click(form, "Use C&#");
             });
+        }
+
+        private static void Mouse(Control control, string handler, int x) {
+            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, 10, 0) });
         }
 
         private static Rectangle ScreenBounds(MainForm form, string field) {
