@@ -40,15 +40,16 @@ namespace Ixronex.ColorHelper {
             _textBox.Clear();
 
             string nameTitle = _color.Name + "\n";
-            Font nameTitleFont = new Font("Arial Rounded MT Bold", 13.0f);
-            _textBox.InsertText(nameTitle, nameTitleFont, _color);
+            _textBox.InsertText(nameTitle, _nameTitleFont, _color);
 
             string colorInfo = string.Format("Red:\t{0}\nGreen:\t{1}\nBlue:\t{2}\n", _color.R, _color.G, _color.B);
-            Font colorFont = new Font("Verdana", 9.0f);
-            _textBox.InsertText(colorInfo, colorFont, SystemColors.WindowText);
+            _textBox.InsertText(colorInfo, _colorFont, SystemColors.WindowText);
         }
 
         private Ixronex.Common.RichTextBox43 _textBox;
         private System.Drawing.Color _color;
+        // Made once and shared: the text box keeps drawing with the fonts it is given.
+        private static readonly Font _nameTitleFont = new Font("Arial Rounded MT Bold", 13.0f);
+        private static readonly Font _colorFont = new Font("Verdana", 9.0f);
     }
 }

@@ -433,6 +433,8 @@ namespace Ixronex.ColorHelper {
             bounds.X -= shadowSize;
             bounds.Y -= shadowSize;
             graphics.DrawString(name, font, backgroundBrush, bounds);
+            backgroundBrush.Dispose();
+            foregroundBrush.Dispose();
         }
 
         private void PopulateColors() {
