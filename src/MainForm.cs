@@ -57,12 +57,9 @@ namespace Ixronex.ColorHelper {
             Panel layer3Left = layer2LeftFactory.CreatePanel();
             Panel layer3Right = layer2LeftFactory.CreatePanel();
 
-            // Alias only. The two-column grid below lays out layer3Left and layer3Right inside
-            // layer2Left.
-            Panel layer2 = layer2Left;
-
-            VariableGridControlLayerOuter layer2Initializer = new VariableGridControlLayerOuter(layer2, new double[] { .50, .50 }, new double[] { 1.0 });
-            layer2Initializer.BorderSize = 0;
+            // The two-column grid lays out layer3Left and layer3Right inside layer2Left.
+            VariableGridControlLayerOuter layer2LeftInitializer = new VariableGridControlLayerOuter(layer2Left, new double[] { .50, .50 }, new double[] { 1.0 });
+            layer2LeftInitializer.BorderSize = 0;
 
             ControlFactory layer3LeftFactory = new ControlFactory(layer3Left);
 
@@ -409,7 +406,7 @@ namespace Ixronex.ColorHelper {
         /// </summary>
         private void Trie_DrawListItem(Object item, String column, Graphics graphics, Rectangle bounds, Font font, Brush textBrush) {
             string name = (string)item;
-            Color color = Color.FromName((string)item);
+            Color color = Color.FromName(name);
             // Transparent would make the text invisible, so the list's own background color is
             // used instead.
             Brush backgroundBrush = (color != Color.Transparent) ? new SolidBrush(color) : new SolidBrush(_trie.BackColor);
