@@ -18,7 +18,7 @@ namespace Ixronex.ColorHelper {
                 Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(Application_ThreadException);
                 Application.EnableVisualStyles();
 
-                BaseDialogForm.ApplicationName = "Color Helper";
+                BaseDialogForm.ApplicationName = Settings.ApplicationName;
                 BaseDialogForm.ApplicationIcon = Settings.ColorHelperIcon;
                 BaseDialogForm.ApplicationImage = Settings.ColorHelperImage;
 
