@@ -65,7 +65,7 @@ namespace Ixronex.ColorHelper {
             get {
                 if (_helpForm == null || _helpForm.IsDisposed) {
                     _helpForm = new HelpForm(false);
-                    _helpForm.OpenStream(Settings.ColorHelperHelperFile);
+                    _helpForm.OpenStream(Settings.ColorHelperHelpFile);
                     _helpForm.Text = Settings.ApplicationName + " Help";
                 }
 

@@ -45,7 +45,7 @@ namespace Ixronex.ColorHelper {
             }
         }
 
-        public static System.IO.Stream ColorHelperHelperFile {
+        public static System.IO.Stream ColorHelperHelpFile {
             get {
                 // A new stream is returned on each access. The caller consumes it.
                 return typeof(Settings).Assembly.GetManifestResourceStream("ColorHelper.Helper");
